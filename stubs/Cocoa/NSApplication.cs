@@ -26,7 +26,7 @@ namespace AppKit
 			var app = new NSApplication ();
 			var root = XDocument.Load (Path.Combine (AppContext.BaseDirectory, "Main.storyboard")).Root;
 			var board = Storyboard.Load (root, app, Assembly.GetCallingAssembly ());
-			board.Objects.Values.OfType<NSViewController> ().First ().ViewDidLoad ();
+			board.ViewController.ViewDidLoad ();
 			app.Delegate.DidFinishLaunching (new NSNotification ());
 			board.Print ();
 			string line;
@@ -71,6 +71,8 @@ namespace AppKit
 			return board;
 		}
 
+		internal NSViewController ViewController => Objects.Values.OfType<NSViewController> ().First ();
+
 		NSObject Source (XElement connection) => Objects[(string) connection.Parent.Parent.Attribute ("id")];
 
 		static NSObject Make (XElement e, NSApplication app, Assembly program)
@@ -94,7 +96,7 @@ namespace AppKit
 
 		void Send (string selector, string target, NSObject sender)
 		{
-			var receivers = Objects.TryGetValue (target, out var receiver) ? new[] { receiver } : new NSObject[] { Objects.Values.OfType<NSViewController> ().First (), app.Delegate };
+			var receivers = Objects.TryGetValue (target, out var receiver) ? new[] { receiver } : new NSObject[] { ViewController, app.Delegate };
 			foreach (var r in receivers)
 			{
 				var method = r.GetType ().GetMethods (Members).FirstOrDefault (m => m.GetCustomAttribute<ActionAttribute> ()?.Selector == selector);
