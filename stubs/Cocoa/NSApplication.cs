@@ -60,20 +60,20 @@ namespace AppKit
 			}
 			foreach (var outlet in root.Descendants ("outlet"))
 			{
-				var source = board.Source (outlet);
+				var source = board.Objects[Owner (outlet)];
 				source.GetType ().GetProperty ((string) outlet.Attribute ("property"), Members).SetValue (source, board.Objects[(string) outlet.Attribute ("destination")]);
 			}
 			foreach (var action in root.Descendants ("action"))
 			{
-				var sender = board.Source (action);
-				board.actions[(string) action.Parent.Parent.Attribute ("id")] = () => board.Send ((string) action.Attribute ("selector"), (string) action.Attribute ("target"), sender);
+				var sender = board.Objects[Owner (action)];
+				board.actions[Owner (action)] = () => board.Send ((string) action.Attribute ("selector"), (string) action.Attribute ("target"), sender);
 			}
 			return board;
 		}
 
 		internal NSViewController ViewController => Objects.Values.OfType<NSViewController> ().First ();
 
-		NSObject Source (XElement connection) => Objects[(string) connection.Parent.Parent.Attribute ("id")];
+		static string Owner (XElement connection) => (string) connection.Parent.Parent.Attribute ("id");
 
 		static NSObject Make (XElement e, NSApplication app, Assembly program)
 		{
