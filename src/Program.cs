@@ -3,7 +3,7 @@ using System.IO.Compression;
 using System.Net.Http;
 using System.Net.Http.Headers;
 
-//Foundaition>接触部境界線　Cocoa>Apple製GUI
+//Foundation>接触部境界線　Cocoa>Apple製GUI
 class Program
 {
     /// <summary>
