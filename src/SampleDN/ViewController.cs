@@ -130,8 +130,7 @@ namespace SampleDN
 			if (rowIndex >= 0)
 			{
 				Console.WriteLine($"Cell clicked: Row {rowIndex}, Column {colIndex}");
-				var text = $"Cell clicked: Row {rowIndex}, Column {colIndex}";
-				textfield1.StringValue = text;
+				textfield1.StringValue = $"Cell clicked: Row {rowIndex}, Column {colIndex}";
 			}
 			else{
 				label1.StringValue = (textfield1.StringValue + "\r\n");
@@ -179,8 +178,7 @@ namespace SampleDN
 		[Action ("button2_clicked:")]
 		private void button2_clicked(NSObject sender)
 		{
-	        string text = textview1.Value;
-			ShowSavePanelAndSave(text);
+			ShowSavePanelAndSave(textview1.Value);
 		}
 
 		[Action ("button3_clicked:")]
@@ -218,7 +216,7 @@ var alert = new NSAlert {
 alert.AddButton("OK");
 alert.AddButton("Cancel");
 // Pressing OK or Cancel has no effect beyond closing the alert, since the response is not checked.
-nint response = alert.RunModal();
+alert.RunModal();
 		}
 
 	[Action("button5_clicked:")]
